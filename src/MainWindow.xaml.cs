@@ -36,7 +36,7 @@ namespace MSVoiceCommands
             this.Title = "Voice Command Console v1.0";
 
             // Prevents the window from showing up in taskbar and alt+tab.
-            this.Attach(MSVoiceCommandsApp.Instance, MSVoiceCommandsApp.Name, new System.Drawing.Size(Convert.ToInt16(MainWindow.mainPageUserControl.ActualWidth), Convert.ToInt16(MainWindow.mainPageUserControl.ActualHeight)));
+            this.Attach(MSVoiceCommandsApp.Instance, MSVoiceCommandsApp.m_sName, new System.Drawing.Size(Convert.ToInt16(MainWindow.mainPageUserControl.ActualWidth), Convert.ToInt16(MainWindow.mainPageUserControl.ActualHeight)));
 
             // Set the icon for the WPF window
             this.Icon = BsUtilityFunctions.GetIconImageSource();
@@ -48,7 +48,7 @@ namespace MSVoiceCommands
             {
                 // Recognition is stopped through the key-in so the same stop path runs as when the
                 // Stop button is used.
-                if (BsVoiceCommandManager.bIsVoiceCommandStarted)
+                if (BsVoiceCommandManager.m_bIsVoiceCommandStarted)
                 {
                     Session.Instance.Keyin("MSVOICECOMMANDS STOP");
                 }
@@ -70,7 +70,7 @@ namespace MSVoiceCommands
         /// </summary>
         private void DockWindow_ContentCloseQuery(object sender, Bentley.Windowing.ContentCloseEventArgs e)
         {
-            if (BsVoiceCommandManager.bIsVoiceCommandStarted)
+            if (BsVoiceCommandManager.m_bIsVoiceCommandStarted)
             {
                 Session.Instance.Keyin("MSVOICECOMMANDS STOP");
             }
@@ -88,7 +88,7 @@ namespace MSVoiceCommands
             {
                 if (mainWindow == null)
                 {
-                    MSVoiceCommandsApp.bIsVoiceCommandFileValidated = false;
+                    MSVoiceCommandsApp.m_bIsVoiceCommandFileValidated = false;
                     BsVoiceCommandManager.ResetData();
                     mainWindow = new MainWindow();
 

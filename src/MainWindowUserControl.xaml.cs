@@ -36,7 +36,7 @@ namespace MSVoiceCommands
             {
                 // The help list is built only when at least one commands file has been read;
                 // otherwise the click does nothing.
-                if (MSVoiceCommandsApp.bIsMicrostationFileRead || MSVoiceCommandsApp.bIsProductFileRead)
+                if (MSVoiceCommandsApp.m_bIsMicrostationFileRead || MSVoiceCommandsApp.m_bIsProductFileRead)
                 {
                     // The order matters: files are validated, then read into the commands list,
                     // then grammars are built from that list, and only then is help shown.

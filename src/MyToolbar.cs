@@ -83,6 +83,7 @@ namespace MSVoiceCommands
                 This is a good place to save state and restore state variables... 
             */
             DetachingFromHost += MyToolbar_DetachingFromHost;
+            ContentCloseQuery += DockWindow_ContentCloseQuery;
             #endregion
 
             // Attach runs before AutoOpen and RefreshToolbar so the window is registered with the

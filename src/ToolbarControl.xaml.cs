@@ -94,9 +94,8 @@ namespace MSVoiceCommands
             try
             {
                 string strSelectedIndex = ((ComboBox)sender).Text;
-                // Splitting on an empty separator array splits on white space, so "70%" stays
-                // "70%" and makes Int32.Parse throw, which the catch below only logs; "5 sec"
-                // gives 5.
+                // Splitting on an empty separator array splits on white space, so "70 %" gives
+                // 70.
                 strSelectedIndex = strSelectedIndex.Split(new char[0])[0];
 
                 BsVoiceCommandManager.UpdateSpeechRecognitionAccuracy(Int32.Parse(strSelectedIndex));
@@ -115,13 +114,17 @@ namespace MSVoiceCommands
             try
             {
                 string strSelectedIndex = ((ComboBox)sender).Text;
-                strSelectedIndex = strSelectedIndex.Split(new char[0])[0];
+                string[] words = strSelectedIndex.Split(new char[0]);
+
+                // The manager takes seconds: "5 sec" gives 5, the "3" item has no unit and gives
+                // 3, and "1 min" gives 60.
+                int nSeconds = Int32.Parse(words[0]);
+                if (words.Length > 1 && words[1] == "min") { nSeconds *= 60; }
 
                 // A false result puts back the selection saved when the drop-down opened.
-                var rt = BsVoiceCommandManager.UpdateDeactivateConsoleTime(Int32.Parse(strSelectedIndex));
+                var rt = BsVoiceCommandManager.UpdateDeactivateConsoleTime(nSeconds);
                 if(!rt)
                 {
-                    // The "3" item has no unit, so 3 is passed as is, unlike "5 sec" or "1 min".
                     cmbDeactivate.SelectedIndex = m_nCmbDeactivateSelectedIndex;
                 }
             }

@@ -50,11 +50,11 @@ namespace MSVoiceCommands.Forms
                 // The grid is filled before the radio captions are set. As a result, any product
                 // matching done during this first fill compares against empty captions.
                 SetDataGridViewSource();
-                rbCurrentApp.Content = BsVoiceCommandManager.currentApplicationName;
-                rbMicroStation.Content = BsVoiceCommandManager.microStationPorductName;
+                rbCurrentApp.Content = BsVoiceCommandManager.m_sCurrentApplicationName;
+                rbMicroStation.Content = BsVoiceCommandManager.m_sMicroStationPorductName;
                 // The names are compared ignoring case. When both names match, only the main
                 // product button is shown and it is preselected.
-                if (BsVoiceCommandManager.currentApplicationName.ToLower() == BsVoiceCommandManager.microStationPorductName.ToLower())
+                if (BsVoiceCommandManager.m_sCurrentApplicationName.ToLower() == BsVoiceCommandManager.m_sMicroStationPorductName.ToLower())
                 {
                     rbCurrentApp.Visibility = Visibility.Collapsed;
                     rbMicroStation.IsChecked = true;
@@ -99,16 +99,16 @@ namespace MSVoiceCommands.Forms
             {
                 // Commands are read only when the shared list is empty. An empty result leaves the
                 // grid unbound.
-                if (BsVoiceCommandManager.voiceCommandList.Count <= 0)
+                if (BsVoiceCommandManager.m_VoiceCommandList.Count <= 0)
                 {
                     BsVoiceCommandManager.ReadVoiceCommands();
                 }
-                if (BsVoiceCommandManager.voiceCommandList.Count > 0)
+                if (BsVoiceCommandManager.m_VoiceCommandList.Count > 0)
                 {
                     // Works on a copy. Edits made here reach
-                    // BsVoiceCommandManager.voiceCommandList only when UpdateVoiceCommands
+                    // BsVoiceCommandManager.m_VoiceCommandList only when UpdateVoiceCommands
                     // publishes them.
-                    voiceCommandList = new List<BsVoiceCommand>(BsVoiceCommandManager.voiceCommandList);
+                    voiceCommandList = new List<BsVoiceCommand>(BsVoiceCommandManager.m_VoiceCommandList);
                     // The grid is bound to this sorted list, so a grid row index is also an index
                     // into voiceCommandList. SetSelectedRowValuesToTextBox depends on that.
                     voiceCommandList.Sort();
@@ -395,7 +395,7 @@ namespace MSVoiceCommands.Forms
                 voiceCommandList.Sort();
                 // Publishes a copy of the sorted list. The recognition engine is stopped and
                 // started again only after this, so it starts with the new list already in place.
-                BsVoiceCommandManager.voiceCommandList = new List<BsVoiceCommand>(voiceCommandList);
+                BsVoiceCommandManager.m_VoiceCommandList = new List<BsVoiceCommand>(voiceCommandList);
                 selectedVoiceCommand = null;
                 ClearTextBoxText();
                 BsVoiceCommandManager.StopVoiceRecognitionEngine(false);
@@ -539,7 +539,7 @@ namespace MSVoiceCommands.Forms
             {
                 // The tooltip is rebuilt on every mouse move, so it reflects the current file
                 // path.
-                rbMicroStation.ToolTip = BsVoiceCommandManager.microstationCommandFile + "\nDouble click to open folder containing .vc files.";
+                rbMicroStation.ToolTip = BsVoiceCommandManager.m_sMicrostationCommandFile + "\nDouble click to open folder containing .vc files.";
             }
             catch (Exception ex)
             {
@@ -551,7 +551,7 @@ namespace MSVoiceCommands.Forms
         {
             try
             {
-                rbCurrentApp.ToolTip = BsVoiceCommandManager.currentAppCommandFile+"\nDouble click to open folder containing .vc files.";
+                rbCurrentApp.ToolTip = BsVoiceCommandManager.m_sCurrentAppCommandFile+"\nDouble click to open folder containing .vc files.";
             }
             catch (Exception ex)
             {
@@ -563,12 +563,12 @@ namespace MSVoiceCommands.Forms
         {
             // Both product buttons open the same folder. Any exception from Process.Start is not
             // caught here.
-            Process.Start(BsVoiceCommandManager.GetAppDataFolderPath());
+            Process.Start(ToolUtilities.GetAppDataFolderPath());
         }
 
         private void RbCurrentApp_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
-            Process.Start(BsVoiceCommandManager.GetAppDataFolderPath());
+            Process.Start(ToolUtilities.GetAppDataFolderPath());
         }
     }
 }
