@@ -32,12 +32,10 @@ namespace Bentley.DgnPlatformNET
         public NotifyMessageDetails(OutputMessagePriority priority, string briefMessage, string detailedMessage, NotifyTextAttributes attributes, OutputMessageAlert alert)
         {
             Priority = priority;
-            BriefMessage = briefMessage;
             DetailedMessage = detailedMessage;
         }
 
         public OutputMessagePriority Priority { get; }
-        public string BriefMessage { get; }
         public string DetailedMessage { get; }
     }
 
