@@ -43,16 +43,13 @@ namespace MSVoiceCommands
         {
             try
             {
-                // Exceptions are traced, and the finally block then calls EndFeature with the same
+                // Exceptions are traced, and only a failed end calls EndFeature with the same
                 // handle a second time.
                 Bentley.Internal.MstnPlatformNET.FeatureTracking.EndFeature(m_pMSVoiceCommandFeature);
             }
             catch (Exception e)
             {
                 Trace.WriteLine(e.Message);
-            }
-            finally
-            {
                 Bentley.Internal.MstnPlatformNET.FeatureTracking.EndFeature(m_pMSVoiceCommandFeature);
             }
         }

@@ -56,6 +56,8 @@ namespace MSVoiceCommands
                            Bicon.Handle,
                            System.Windows.Int32Rect.Empty,
                            System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+            // The image source holds its own copy, so the icon read from the resources is released.
+            Bicon.Dispose();
             return Rply;
         }
 

@@ -321,8 +321,9 @@ namespace MSVoiceCommands
                 m_SpeechRecognitionEngine.SpeechRecognized -= new EventHandler<SpeechRecognizedEventArgs>(SpeechRecognized);
                 m_SpeechRecognitionEngine.SpeechRecognitionRejected -= new EventHandler<SpeechRecognitionRejectedEventArgs>(SpeechRecognitionRejected);
                 
-                // Dropping the reference means the next start builds a fresh engine, culture
-                // lookup and grammar.
+                // The engine is released with its audio input, and the next start builds a fresh
+                // engine, culture lookup and grammar.
+                m_SpeechRecognitionEngine.Dispose();
                 m_SpeechRecognitionEngine = null;
 
                 MyToolbar.m_ToolbarControl.UpdateControlOnStopVoiceCommand();
@@ -615,10 +616,9 @@ namespace MSVoiceCommands
                     {
                         if (line.Trim() != "")
                         {
-                            // Any line containing '#' anywhere is skipped, not only lines starting
-                            // with it, so a '#' inside a response or key-in drops the whole
-                            // command.
-                            if (line.Contains("#")) { continue; }
+                            // A line starting with '#' is a comment; a '#' inside a response or
+                            // key-in belongs to the command.
+                            if (line.Trim().StartsWith("#")) { continue; }
                             string[] split = line.Split('|');
                             // Fields are Application | Category | Command | Response | KeyIn.
                             // Lines with fewer than five fields are ignored, and extra fields

@@ -173,7 +173,8 @@ namespace MSVoiceCommands
                 if (s_MyToolbar != null)
                 {
                     s_MyToolbar.Close();              
-                    s_MyToolbar.UpdateLayout();
+                    // OnClosed clears s_MyToolbar unless the close was cancelled.
+                    s_MyToolbar?.UpdateLayout();
                 }
             }
             catch (System.Exception ex)
@@ -189,7 +190,7 @@ namespace MSVoiceCommands
             {
                 if (s_MyToolbar != null)
                 {
-                    ((HostedControl)s_MyToolbar).Hide();
+                    base.Hide();
                 }
             }
             catch (System.Exception ex)

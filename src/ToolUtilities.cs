@@ -60,6 +60,8 @@ namespace MSVoiceCommands
         {
             System.Drawing.Icon icon = MSVoiceCommands.Properties.Resources.AppIcon;
             System.Windows.Media.ImageSource Image = System.Windows.Interop.Imaging.CreateBitmapSourceFromHIcon(icon.Handle, Int32Rect.Empty, System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+            // The image source holds its own copy, so the icon read from the resources is released.
+            icon.Dispose();
 
             return Image;
         }
@@ -138,10 +140,11 @@ namespace MSVoiceCommands
         public static void SetVoiceCommandStateButtonIconToOn()
         {
             System.Drawing.Bitmap bitmap = MSVoiceCommands.Properties.Resources.Mic_On;
-            // GetHbitmap creates a new GDI bitmap on each call, and nothing here deletes it.
+            // GetHbitmap creates a new GDI bitmap on each call; it is deleted once WPF has copied it.
             IntPtr bmpHandle = bitmap.GetHbitmap();
 
             System.Windows.Media.Imaging.BitmapSource bitmapSourceFromHBitmap = Imaging.CreateBitmapSourceFromHBitmap(bmpHandle, IntPtr.Zero, Int32Rect.Empty, System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+            DeleteObject(bmpHandle);
             MyToolbar.m_ToolbarControl.btnVoiceCommandState.Background = new ImageBrush(bitmapSourceFromHBitmap);
             // Unlike the sleeping icon, the On and Off setters also change the state that
             // OnVoiceCommandStateChange switches on.
@@ -157,6 +160,7 @@ namespace MSVoiceCommands
             IntPtr bmpHandle = bitmap.GetHbitmap();
 
             System.Windows.Media.Imaging.BitmapSource bitmapSourceFromHBitmap = Imaging.CreateBitmapSourceFromHBitmap(bmpHandle, IntPtr.Zero, Int32Rect.Empty, System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+            DeleteObject(bmpHandle);
             MyToolbar.m_ToolbarControl.btnVoiceCommandState.Background = new ImageBrush(bitmapSourceFromHBitmap);
             MyToolbar.m_eVoiceCommandsConsoleState = VoiceCommandsConsoleState.Off;
             MyToolbar.m_ToolbarControl.btnVoiceCommandState.ToolTip = "Voice Command Console is stoped";
@@ -171,9 +175,12 @@ namespace MSVoiceCommands
             IntPtr bmpHandle = bitmap.GetHbitmap();
 
             System.Windows.Media.Imaging.BitmapSource bitmapSourceFromHBitmap = Imaging.CreateBitmapSourceFromHBitmap(bmpHandle, IntPtr.Zero, Int32Rect.Empty, System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+            DeleteObject(bmpHandle);
             MyToolbar.m_ToolbarControl.btnVoiceCommandState.Background = new ImageBrush(bitmapSourceFromHBitmap);
             MyToolbar.m_ToolbarControl.btnVoiceCommandState.ToolTip = "Deactivated for now...Say: Hello";
         }
+        [System.Runtime.InteropServices.DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
         public static string GetAppDataFolderPath()
         {
             string strAppDirPath = QuasaVan.GeneralUtilities.GetAppDataFolderPath();

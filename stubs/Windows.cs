@@ -10,8 +10,7 @@ namespace Bentley.MstnPlatformNET.WPF
     }
 
     /// <summary>
-    /// A WPF window that the host holds for an add-in. Its Hide is WPF's own, so a derived window
-    /// that overrides the dockable Hide can still call this one.
+    /// A WPF window that the host holds for an add-in.
     /// </summary>
     public class HostedControl : Window, IDisposable
     {

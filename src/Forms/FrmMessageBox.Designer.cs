@@ -16,6 +16,10 @@ namespace MSVoiceCommands.Forms
             {
                 m_Components.Dispose();
             }
+            if (disposing)
+            {
+                timer.Dispose();
+            }
             base.Dispose(disposing);
         }
         #region Windows Form Designer generated code

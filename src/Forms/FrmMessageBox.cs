@@ -120,6 +120,17 @@ namespace MSVoiceCommands.Forms
             bDontCloseFormFlag = true;
         }
         //--------------------------------------------
+        protected override void OnVisibleChanged(EventArgs e)
+        {
+            base.OnVisibleChanged(e);
+            // A box that is shown again for the next message gets the full delay again.
+            if (this.Visible)
+            {
+                timer.Interval = nTimerInterval;
+                timer.Start();
+            }
+        }
+        //--------------------------------------------
         private void FrmMessageBox_Load(object sender, EventArgs e)
         {
             try
@@ -128,10 +139,10 @@ namespace MSVoiceCommands.Forms
                 {
                     timer.Interval = nTimerInterval;
                 }
+                // Elapsed fires once per start; a box shown again restarts it in OnVisibleChanged.
+                timer.AutoReset = false;
                 timer.Enabled = true;
                 timer.Start();
-                // AutoReset keeps its default of true, so Elapsed keeps firing every interval and
-                // CloseForm runs again on the already hidden form.
                 timer.Elapsed += new System.Timers.ElapsedEventHandler(OnTimedEvent);
             }
             catch (Exception ex)

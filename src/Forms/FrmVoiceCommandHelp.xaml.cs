@@ -47,11 +47,11 @@ namespace MSVoiceCommands.Forms
             bIsOpened = true;
             try
             {
-                // The grid is filled before the radio captions are set. As a result, any product
-                // matching done during this first fill compares against empty captions.
-                SetDataGridViewSource();
+                // The radio captions are set before the grid is filled, so the first row's
+                // product is matched against the product names.
                 rbCurrentApp.Content = BsVoiceCommandManager.m_sCurrentApplicationName;
                 rbMicroStation.Content = BsVoiceCommandManager.m_sMicroStationPorductName;
+                SetDataGridViewSource();
                 // The names are compared ignoring case. When both names match, only the main
                 // product button is shown and it is preselected.
                 if (BsVoiceCommandManager.m_sCurrentApplicationName.ToLower() == BsVoiceCommandManager.m_sMicroStationPorductName.ToLower())
@@ -201,9 +201,13 @@ namespace MSVoiceCommands.Forms
                 // different entry.
                 if (!voiceCommandList.Contains(obj))
                 {
-                    // Adding is refused while the current grid selection is a system command,
-                    // whatever text was typed.
-                    if (bIsSystemCommandSelected)
+                    // Adding is refused when the typed command is a system command; the flag of
+                    // the grid selection is put back for Update and Delete.
+                    bool bIsSelectedSystemCommand = bIsSystemCommandSelected;
+                    CheckIfSystemCommandSelected(tbCommand.Text);
+                    bool bIsSystemCommand = bIsSystemCommandSelected;
+                    bIsSystemCommandSelected = bIsSelectedSystemCommand;
+                    if (bIsSystemCommand)
                     {
                         MessageBox.Show("You can not add a voice command with same Command field. Please modify the Command field other and try again.", "Add Command", MessageBoxButton.OK, MessageBoxImage.Information);
                         return;
@@ -229,7 +233,7 @@ namespace MSVoiceCommands.Forms
             {
                 // With two or more rows selected, the selected objects are removed directly. With
                 // one row, the command is rebuilt from the text boxes, so edited fields must still
-                // match an existing entry.
+                // match the selected entry.
                 if (selectedVoiceCommands.Count > 1)
                 {
                     if (bIsSystemCommandSelected)
@@ -268,11 +272,12 @@ namespace MSVoiceCommands.Forms
                     {
                         return;
                     }
-                    // currentProduct follows the radio buttons. Switching product before deleting
-                    // changes which entry this object matches.
+                    // currentProduct follows the radio buttons. The object must match the selected
+                    // command that the check above cleared, so switching product or editing a field
+                    // before deleting leaves nothing to delete.
                     BsVoiceCommand obj = new BsVoiceCommand(currentProduct, tbCategory.Text, tbCommand.Text, tbResponse.Text, tbKeyIn.Text);
 
-                    if (voiceCommandList.Contains(obj))
+                    if (EqualityComparer<BsVoiceCommand>.Default.Equals(obj, selectedVoiceCommand) && voiceCommandList.Contains(obj))
                     {
                         voiceCommandList.Remove(obj);
                         UpdateVoiceCommands();

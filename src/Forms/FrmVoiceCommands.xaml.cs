@@ -50,9 +50,10 @@ namespace MSVoiceCommands.Forms
             m_bIsOpened = true;
             try
             {
-                SetDataGridViewSource();
+                // The captions come first, so the first row's product can be matched to them.
                 rbCurrentApp.Content = BsVoiceCommandManager.m_sCurrentApplicationName;
                 rbMicroStation.Content = BsVoiceCommandManager.m_sMicroStationPorductName;
+                SetDataGridViewSource();
                 // Compared case-insensitively. When the current product is MicroStation itself,
                 // only the MicroStation choice is offered.
                 if (BsVoiceCommandManager.m_sCurrentApplicationName.ToLower() == BsVoiceCommandManager.m_sMicroStationPorductName.ToLower())
@@ -189,9 +190,13 @@ namespace MSVoiceCommands.Forms
                 // defines Equals.
                 if (!m_VoiceCommandList.Contains(cmd))
                 {
-                    // The flag describes the row currently selected, not the new command, so
-                    // adding is refused whenever a system command is selected.
-                    if (m_bIsSystemCommandSelected)
+                    // The typed command is checked, not the selected row, whose flag is put back
+                    // for Update and Delete.
+                    bool bIsSelectedSystemCommand = m_bIsSystemCommandSelected;
+                    CheckIfSystemCommandSelected(tbCommand.Text);
+                    bool bIsSystemCommand = m_bIsSystemCommandSelected;
+                    m_bIsSystemCommandSelected = bIsSelectedSystemCommand;
+                    if (bIsSystemCommand)
                     {
                         MessageBox.Show("You can not add a voice command with same Command field. Please modify"
                             + " the Command field other and try again.", "Add Command",
@@ -259,10 +264,11 @@ namespace MSVoiceCommands.Forms
                 {
                     return;
                 }
-                // The single-row path rebuilds the command from the text boxes. If any field was
-                // edited after selection, no match is found and nothing is deleted.
+                // The single-row path rebuilds the command from the text boxes. It must match the
+                // selected command that the check above cleared; if any field was edited after
+                // selection, no match is found and nothing is deleted.
                 BsVoiceCommand cmdToDelete = new BsVoiceCommand(m_CurrentProduct, tbCategory.Text, tbCommand.Text, tbResponse.Text, tbKeyIn.Text);
-                if (m_VoiceCommandList.Contains(cmdToDelete))
+                if (EqualityComparer<BsVoiceCommand>.Default.Equals(cmdToDelete, m_SelectedVoiceCommand) && m_VoiceCommandList.Contains(cmdToDelete))
                 {
                     m_VoiceCommandList.Remove(cmdToDelete);
                     UpdateVoiceCommands();

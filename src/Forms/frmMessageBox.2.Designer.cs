@@ -12,6 +12,10 @@ namespace MSVoiceCommands.Forms
             {
                 components.Dispose();
             }
+            if (disposing)
+            {
+                timer.Dispose();
+            }
             base.Dispose(disposing);
         }
 

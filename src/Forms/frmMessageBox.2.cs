@@ -113,6 +113,19 @@ namespace MSVoiceCommands.Forms
             bDontCloseFormFlag = true;
         }
 
+        /// <summary>
+        /// A box that is shown again for the next message gets the full delay again.
+        /// </summary>
+        protected override void OnVisibleChanged(EventArgs e)
+        {
+            base.OnVisibleChanged(e);
+            if (this.Visible)
+            {
+                timer.Interval = nTimerInterval;
+                timer.Start();
+            }
+        }
+
         private void FrmMessageBox_Load(object sender, EventArgs e)
         {
             try
@@ -123,6 +136,8 @@ namespace MSVoiceCommands.Forms
                     // interval is not overwritten.
                     timer.Interval = nTimerInterval;
                 }
+                // Elapsed fires once per start; a box shown again restarts it in OnVisibleChanged.
+                timer.AutoReset = false;
                 timer.Enabled = true;
                 timer.Start();
                 // Load runs once per form instance; hidden and reshown boxes do not run it again,

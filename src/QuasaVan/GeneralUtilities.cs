@@ -91,7 +91,7 @@ namespace QuasaVan
                     {
                         string destFile = folderName + @"\" + file;
                         // Without the overwrite flag this throws if the destination file already
-                        // exists; that exception is only traced, so the user sees nothing.
+                        // exists; the catch below tells the user.
                         File.Copy(filePath, destFile);
                     }
                     else
@@ -110,9 +110,10 @@ namespace QuasaVan
             }
             catch (Exception e)
             {
-                // Copy failures such as access denied or an existing file end here with no message
-                // box.
+                // Copy failures such as access denied or an existing file end here.
                 Trace.WriteLine(e.Message);
+                MessageBox.Show("Could not copy Excel template file.\n" + e.Message, "Copy failed",
+                    MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
 

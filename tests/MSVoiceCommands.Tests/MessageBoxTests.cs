@@ -27,14 +27,33 @@ namespace MSVoiceCommands.Tests
         {
             FrmMessageBox box = new FrmMessageBox { nTimerInterval = 200 };
             box.Show();
+            Pump(5000, () => box.Visible);
 
+            Assert.False(box.Visible);
+        }
+
+        [Fact]
+        public void ReshownBoxGetsTheFullIntervalAgain()
+        {
+            FrmMessageBox box = new FrmMessageBox { nTimerInterval = 2000 };
+            box.Show();
+            Pump(5000, () => box.Visible);
+            Pump(1000, () => true);
+
+            // The next message shows the hidden box again, as ShowMessage does.
+            box.Show();
+            Pump(1500, () => box.Visible);
+
+            Assert.True(box.Visible);
+        }
+
+        private static void Pump(int milliseconds, Func<bool> condition)
+        {
             Stopwatch watch = Stopwatch.StartNew();
-            while (box.Visible && watch.ElapsedMilliseconds < 5000)
+            while (condition() && watch.ElapsedMilliseconds < milliseconds)
             {
                 Application.DoEvents();
             }
-
-            Assert.False(box.Visible);
         }
 
         public void Dispose()
