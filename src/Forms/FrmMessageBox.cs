@@ -14,7 +14,10 @@ namespace MSVoiceCommands.Forms
         /// it loads.
         /// </summary>
         public int nTimerInterval = 4000;
-        private System.Timers.Timer timer = new System.Timers.Timer();
+        /// <summary>
+        /// Fires once per start; OnVisibleChanged starts it each time the box is shown.
+        /// </summary>
+        private System.Timers.Timer timer = new System.Timers.Timer { AutoReset = false };
         #endregion
         //--------------------------------------------
         // PUBLIC METHODS
@@ -139,8 +142,6 @@ namespace MSVoiceCommands.Forms
                 {
                     timer.Interval = nTimerInterval;
                 }
-                // Elapsed fires once per start; a box shown again restarts it in OnVisibleChanged.
-                timer.AutoReset = false;
                 timer.Enabled = true;
                 timer.Start();
                 timer.Elapsed += new System.Timers.ElapsedEventHandler(OnTimedEvent);

@@ -14,7 +14,10 @@ namespace MSVoiceCommands.Forms
         /// Auto-hide delay in milliseconds, 4000 = 4 seconds.
         /// </summary>
         public int nTimerInterval = 4000;
-        private System.Timers.Timer timer = new System.Timers.Timer();
+        /// <summary>
+        /// Fires once per start; OnVisibleChanged starts it each time the box is shown.
+        /// </summary>
+        private System.Timers.Timer timer = new System.Timers.Timer { AutoReset = false };
 
         public frmMessageBox()
         {
@@ -136,8 +139,6 @@ namespace MSVoiceCommands.Forms
                     // interval is not overwritten.
                     timer.Interval = nTimerInterval;
                 }
-                // Elapsed fires once per start; a box shown again restarts it in OnVisibleChanged.
-                timer.AutoReset = false;
                 timer.Enabled = true;
                 timer.Start();
                 // Load runs once per form instance; hidden and reshown boxes do not run it again,
