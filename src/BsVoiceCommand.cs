@@ -84,13 +84,12 @@ namespace MSVoiceCommands
             int returnVal = 0;
             try
             {
-                // A null Category or Command throws here; the catch logs it and returns 0, so such
-                // entries count as equal while sorting.
-                returnVal = Category.CompareTo(other.Category);
+                // string.Compare sorts a null Category or Command before any string.
+                returnVal = string.Compare(Category, other.Category);
 
                 if (returnVal == 0)
                 {
-                    returnVal = Command.CompareTo(other.Command);
+                    returnVal = string.Compare(Command, other.Command);
                 }
             }
             catch (System.Exception ex)
