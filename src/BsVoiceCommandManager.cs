@@ -91,7 +91,7 @@ namespace MSVoiceCommands
                     // Input is in seconds and the timer wants milliseconds, e.g. 20 becomes 20000.
                     // Nothing changes unless the console has been started and the timer exists.
                     m_SpeechTimeOut = nDeactivateTime * 1000;
-                    m_SpeechTimer.Change(m_SpeechTimeOut, -1);
+                    m_SpeechTimer.Change(m_SpeechTimeOut, Timeout.Infinite);
                     bIsUpdated = true;
                 }
             }
@@ -241,7 +241,7 @@ namespace MSVoiceCommands
                 // One-shot timer: after m_SpeechTimeOut milliseconds of no recognition it calls
                 // MakeVoiceCommandConsoleSleep once. The state argument 10 is not read by the
                 // callback.
-                m_SpeechTimer = new Timer(MakeVoiceCommandConsoleSleep, 10, m_SpeechTimeOut, -1);
+                m_SpeechTimer = new Timer(MakeVoiceCommandConsoleSleep, 10, m_SpeechTimeOut, Timeout.Infinite);
 
                 if (bIsButtonClicked)
                 {
@@ -393,9 +393,9 @@ namespace MSVoiceCommands
             try
             {
                 // Any recognized phrase, awake or asleep, pushes the one-shot sleep deadline back
-                // by a full m_SpeechTimeOut; the period -1 means the timer fires once and is
+                // by a full m_SpeechTimeOut; the infinite period means the timer fires once and is
                 // re-armed only here and in SpeechRecognitionRejected.
-                m_SpeechTimer.Change(m_SpeechTimeOut, -1);
+                m_SpeechTimer.Change(m_SpeechTimeOut, Timeout.Infinite);
 
                 if (m_bIsSleepMode)
                 {
@@ -531,7 +531,7 @@ namespace MSVoiceCommands
         {
             try
             {
-                m_SpeechTimer.Change(m_SpeechTimeOut, -1);
+                m_SpeechTimer.Change(m_SpeechTimeOut, Timeout.Infinite);
             }
             catch (Exception ex) { Trace.WriteLine(ex.Message); }
         }
