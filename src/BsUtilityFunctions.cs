@@ -49,16 +49,16 @@ namespace MSVoiceCommands
         }
         public static System.Windows.Media.ImageSource GetIconImageSource()
         {
-            var Bicon = Properties.Resources.AppIcon;
+            var icon = Properties.Resources.AppIcon;
             // Wraps the icon handle as a WPF image source, so a System.Drawing icon can be used as
             // the WPF window icon.
-            System.Windows.Media.ImageSource Rply = System.Windows.Interop.Imaging.CreateBitmapSourceFromHIcon(
-                           Bicon.Handle,
+            System.Windows.Media.ImageSource imageSource = System.Windows.Interop.Imaging.CreateBitmapSourceFromHIcon(
+                           icon.Handle,
                            System.Windows.Int32Rect.Empty,
                            System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
             // The image source holds its own copy, so the icon read from the resources is released.
-            Bicon.Dispose();
-            return Rply;
+            icon.Dispose();
+            return imageSource;
         }
 
         public static void RunKeyInCommand(String keyIn)
@@ -127,7 +127,7 @@ namespace MSVoiceCommands
 
                 if (frm == null)
                 {
-                    frm = (frmMessageBox)new frmMessageBox();
+                    frm = new frmMessageBox();
                 }
                 if (frm != null)
                 {
