@@ -19,16 +19,16 @@ namespace MSVoiceCommands
         /// <summary>
         /// Class constructor
         /// </summary>
-        /// <param name="appliction">string</param>
+        /// <param name="application">string</param>
         /// <param name="category">string</param>
-        /// <param name="correctKeyWord">string</param>
+        /// <param name="command">string</param>
         /// <param name="response">string</param>
         /// <param name="keyIn">string</param>
-        public BsVoiceCommand(string appliction,string category, string correctKeyWord, string response,string keyIn)
+        public BsVoiceCommand(string application,string category, string command, string response,string keyIn)
         {
-            Application = appliction;
+            Application = application;
             Category = category;
-            Command = correctKeyWord;
+            Command = command;
             Response= response;
             KeyIn = keyIn;
         }

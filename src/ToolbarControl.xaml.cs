@@ -93,12 +93,12 @@ namespace MSVoiceCommands
         {
             try
             {
-                string strSelectedIndex = ((ComboBox)sender).Text;
+                string strSelectedText = ((ComboBox)sender).Text;
                 // Splitting on an empty separator array splits on white space, so "70 %" gives
                 // 70.
-                strSelectedIndex = strSelectedIndex.Split(new char[0])[0];
+                strSelectedText = strSelectedText.Split(new char[0])[0];
 
-                BsVoiceCommandManager.UpdateSpeechRecognitionAccuracy(Int32.Parse(strSelectedIndex));
+                BsVoiceCommandManager.UpdateSpeechRecognitionAccuracy(Int32.Parse(strSelectedText));
             }
             catch (System.Exception ex)
             { Trace.WriteLine(ex.Message); }
@@ -113,8 +113,8 @@ namespace MSVoiceCommands
         {
             try
             {
-                string strSelectedIndex = ((ComboBox)sender).Text;
-                string[] words = strSelectedIndex.Split(new char[0]);
+                string strSelectedText = ((ComboBox)sender).Text;
+                string[] words = strSelectedText.Split(new char[0]);
 
                 // The manager takes seconds: "5 sec" gives 5, the "3" item has no unit and gives
                 // 3, and "1 min" gives 60.
@@ -122,8 +122,8 @@ namespace MSVoiceCommands
                 if (words.Length > 1 && words[1] == "min") { nSeconds *= 60; }
 
                 // A false result puts back the selection saved when the drop-down opened.
-                var rt = BsVoiceCommandManager.UpdateDeactivateConsoleTime(nSeconds);
-                if(!rt)
+                bool bIsUpdated = BsVoiceCommandManager.UpdateDeactivateConsoleTime(nSeconds);
+                if(!bIsUpdated)
                 {
                     cmbDeactivate.SelectedIndex = m_nCmbDeactivateSelectedIndex;
                 }

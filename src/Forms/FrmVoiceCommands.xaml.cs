@@ -166,8 +166,8 @@ namespace MSVoiceCommands.Forms
             try
             {
                 DataGridRow row = e.Row;
-                BsVoiceCommand foo = row.Item as BsVoiceCommand;
-                row.Background = BsVoiceCommandManager.GetColorForGivenCommand(foo);
+                BsVoiceCommand voiceCommand = row.Item as BsVoiceCommand;
+                row.Background = BsVoiceCommandManager.GetColorForGivenCommand(voiceCommand);
             }
             catch (Exception ex)
             {
