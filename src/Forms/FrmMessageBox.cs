@@ -41,8 +41,7 @@ namespace MSVoiceCommands.Forms
                 // on the thread that owns the form, so the call re-enters itself through Invoke.
                 if (this.InvokeRequired)
                 {
-                    CloseFormCallback d = new CloseFormCallback(CloseForm);
-                    this.Invoke(d, new object[] { });
+                    this.Invoke(new CloseFormCallback(CloseForm));
                 }
                 else
                 {

@@ -32,8 +32,7 @@ namespace MSVoiceCommands.Forms
                 // controls may only be touched from their own thread.
                 if (this.InvokeRequired)
                 {
-                    CloseFormCallback d = new CloseFormCallback(CloseForm);
-                    this.Invoke(d, null);
+                    this.Invoke(new CloseFormCallback(CloseForm));
                 }
                 else
                 {
