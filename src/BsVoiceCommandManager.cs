@@ -356,8 +356,8 @@ namespace MSVoiceCommands
             {
                 // The WakeUp resource is a stream; Play runs asynchronously, and the player is
                 // disposed right after that call.
-                Stream relativeSoundFile = Properties.Resources.WakeUp;
-                System.Media.SoundPlayer player = new System.Media.SoundPlayer(relativeSoundFile);
+                Stream wakeUpSound = Properties.Resources.WakeUp;
+                System.Media.SoundPlayer player = new System.Media.SoundPlayer(wakeUpSound);
                 player.Play();
                 player.Dispose();
             }
@@ -525,9 +525,9 @@ namespace MSVoiceCommands
         /// <summary>
         /// When speech is failed to be recognized
         /// </summary>
-        /// <param name="seder"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        static void SpeechRecognitionRejected(object seder, SpeechRecognitionRejectedEventArgs e)
+        static void SpeechRecognitionRejected(object sender, SpeechRecognitionRejectedEventArgs e)
         {
             try
             {
