@@ -202,12 +202,8 @@ namespace MSVoiceCommands.Forms
                 if (!voiceCommandList.Contains(obj))
                 {
                     // Adding is refused when the typed command is a system command; the flag of
-                    // the grid selection is put back for Update and Delete.
-                    bool bIsSelectedSystemCommand = bIsSystemCommandSelected;
-                    CheckIfSystemCommandSelected(tbCommand.Text);
-                    bool bIsSystemCommand = bIsSystemCommandSelected;
-                    bIsSystemCommandSelected = bIsSelectedSystemCommand;
-                    if (bIsSystemCommand)
+                    // the grid selection stays for Update and Delete.
+                    if (IsSystemCommand(tbCommand.Text))
                     {
                         MessageBox.Show("You can not add a voice command with same Command field. Please modify the Command field other and try again.", "Add Command", MessageBoxButton.OK, MessageBoxImage.Information);
                         return;
@@ -382,14 +378,19 @@ namespace MSVoiceCommands.Forms
         private static void CheckIfSystemCommandSelected(string command)
          {
             bIsSystemCommandSelected = false;
-            // The five protected system commands. The match ignores case but not surrounding
-            // spaces, so " Hello" is not treated as a system command.
-            if (command.ToLower() == "Take a break".ToLower() || command.ToLower() == "Stop Voice Command".ToLower() ||
-                command.ToLower() == "Hello".ToLower() || command.ToLower() == "Show Commands".ToLower() 
-                || command.ToLower() == "Hide Commands".ToLower())
+            if (IsSystemCommand(command))
             {
                 bIsSystemCommandSelected = true;
             }
+        }
+
+        private static bool IsSystemCommand(string command)
+        {
+            // The five protected system commands. The match ignores case but not surrounding
+            // spaces, so " Hello" is not treated as a system command.
+            return command.ToLower() == "Take a break".ToLower() || command.ToLower() == "Stop Voice Command".ToLower() ||
+                command.ToLower() == "Hello".ToLower() || command.ToLower() == "Show Commands".ToLower() 
+                || command.ToLower() == "Hide Commands".ToLower();
         }
 
         //Update voice commands after add, update or delete

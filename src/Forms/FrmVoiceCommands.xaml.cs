@@ -190,13 +190,9 @@ namespace MSVoiceCommands.Forms
                 // defines Equals.
                 if (!m_VoiceCommandList.Contains(cmd))
                 {
-                    // The typed command is checked, not the selected row, whose flag is put back
-                    // for Update and Delete.
-                    bool bIsSelectedSystemCommand = m_bIsSystemCommandSelected;
-                    CheckIfSystemCommandSelected(tbCommand.Text);
-                    bool bIsSystemCommand = m_bIsSystemCommandSelected;
-                    m_bIsSystemCommandSelected = bIsSelectedSystemCommand;
-                    if (bIsSystemCommand)
+                    // The typed command is checked, not the selected row, whose flag stays for
+                    // Update and Delete.
+                    if (IsSystemCommand(tbCommand.Text))
                     {
                         MessageBox.Show("You can not add a voice command with same Command field. Please modify"
                             + " the Command field other and try again.", "Add Command",
@@ -366,16 +362,21 @@ namespace MSVoiceCommands.Forms
         private static void CheckIfSystemCommandSelected(string command)
         {
             m_bIsSystemCommandSelected = false;
-            // The fixed set of system phrases, matched case-insensitively. These rows cannot be
-            // updated or deleted.
-            if (command.ToLower() == "Take a break".ToLower() ||
-                command.ToLower() == "Stop Voice Command".ToLower() ||
-                command.ToLower() == "Hello".ToLower() ||
-                command.ToLower() == "Show Commands".ToLower() ||
-                command.ToLower() == "Hide Commands".ToLower())
+            if (IsSystemCommand(command))
             {
                 m_bIsSystemCommandSelected = true;
             }
+        }
+        //--------------------------------------------
+        private static bool IsSystemCommand(string command)
+        {
+            // The fixed set of system phrases, matched case-insensitively. These rows cannot be
+            // updated or deleted.
+            return command.ToLower() == "Take a break".ToLower() ||
+                command.ToLower() == "Stop Voice Command".ToLower() ||
+                command.ToLower() == "Hello".ToLower() ||
+                command.ToLower() == "Show Commands".ToLower() ||
+                command.ToLower() == "Hide Commands".ToLower();
         }
         //----------------------------------------
         private void UpdateVoiceCommands()
